@@ -30,7 +30,7 @@ namespace CoinRush.Skins
 
         private void OnEnable()
         {
-            Set(3, 10);
+            Set(_current, _total);
         }
     }
 }
