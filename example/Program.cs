@@ -24,10 +24,10 @@ for (string line; (line = Console.ReadLine()) != null;)
         case "settings": ui.HandleSettings(); break;
         case "rate": ui.HandleRateUs(); break;
         case "skins": ui.HandleSkinScreen(); break;
-        case "skin" when words.Length == 2 && int.TryParse(words[1], out var n) && n >= 0 && n < scene.SkinViews.Length:
-            scene.SkinViews[n].OnClick(); break;
-        case "toggle" when ui.SettingsMenu.GetComponentInChildren<SkinUnlockToggle>() != null:
-            ui.SettingsMenu.GetComponentInChildren<SkinUnlockToggle>().Toggle(); break;
+        case "skin" when words.Length == 2 && int.TryParse(words[1], out var n) && scene.SkinViews.ElementAtOrDefault(n) is { } view:
+            view.OnClick(); break;
+        case "toggle" when ui.SettingsMenu.GetComponentInChildren<SkinUnlockToggle>() is { } toggle:
+            toggle.Toggle(); break;
         case "back": ui.HandleBackButton(); break;
         case "complete": ui.ShowLevelCompletedMenu(); break;
         case "die": ui.HandleRunRevive(); break;
