@@ -412,13 +412,14 @@ namespace CoinRush
                 QuitHud.SetActiveState(false);                
                 SkinConditionScreen.SetActiveState(false);
 
-                // The stack is reset and the start menu shown only before the first of a chain of
-                // consecutive runs. Retries keep the existing stack.
+                // The stack is reset before every run, its screens hidden, so no menu stays on it.
+                // The start menu is shown only before the first of a chain of consecutive runs.
+                foreach (var screen in activeScreens) { screen.SetActive(false); }
+                if (currentScreen != null) { currentScreen.SetActive(false); currentScreen = null; }
+
+                activeScreens.Clear();
                 if (Run.ConsecutiveRuns == 0)
                 {
-                    if (currentScreen != null) { currentScreen.SetActive(false); currentScreen = null; }
-
-                    activeScreens.Clear();
                     StartRunMenu.SetActive(true);
                 }
                 // Only active Text children are searched. If StartRunMenu is still inactive on a
@@ -581,14 +582,15 @@ namespace CoinRush
                         RunManager.Instance.StartNextLevel();
                     }
 
-                    if (LevelFailedMenu.activeSelf && !SettingsMenu.activeSelf)
+                    else if (LevelFailedMenu.activeSelf && !SettingsMenu.activeSelf)
                     {
                         RunManager.Instance.InitializeRetryRun();
                     }
 
                     // The rate-us screen handles its own back press, so the generic pop runs only
-                    // when it is not visible. This pop can still follow the level actions above.
-                    if (RateUsHud.activeSelf)
+                    // when it is not visible. Neither follows a level action above, which has already
+                    // reset the stack.
+                    else if (RateUsHud.activeSelf)
                     {
                         RateUsHud.GetComponent<HyperCasual.PsdkSupport.RateUsHud>().BakcButtonClicked();
                     }

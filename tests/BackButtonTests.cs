@@ -35,8 +35,8 @@ namespace CoinRush.Tests
             Ui.InitializeInRun();
             Ui.HandleRunRevive();
             Ui.HandleBackButton();
-            Stack(Ui.LevelHud);
-            Assert.False(Ui.LevelFailedMenu.activeSelf);
+            Stack();
+            Assert.False(Ui.LevelReviveHud.activeSelf || Ui.LevelFailedMenu.activeSelf);
             Assert.Equal(new[] { "com.asc.sdk.test.MainActivity.gameEnd" }, HostCalls);
             Assert.Equal(1, Scene.Run.ConsecutiveRuns);
         }
@@ -49,7 +49,7 @@ namespace CoinRush.Tests
             Ui.InitializeInRun();
             if (completed) Ui.ShowLevelCompletedMenu(); else Ui.HandleRunFailed();
             Ui.HandleBackButton();
-            Stack(Ui.LevelHud);
+            Stack();
             Assert.False(Ui.LevelCompletedMenu.activeSelf || Ui.LevelFailedMenu.activeSelf);
             Assert.Equal(level, Levels.CurrentLevel);
             Assert.Equal(1, Scene.Run.ConsecutiveRuns);

@@ -163,7 +163,7 @@ namespace CoinRush.Tests
         }
 
         [Fact]
-        public void OnlyTheFirstRunResetsTheStackAndShowsTheStartMenu()
+        public void EveryRunResetsTheStackAndOnlyTheFirstShowsTheStartMenu()
         {
             Ui.InitializeInRun();
             Ui.InitializeForRun();
@@ -171,9 +171,13 @@ namespace CoinRush.Tests
             Assert.True(Ui.StartRunMenu.activeSelf);
 
             Ui.InitializeInRun();
+            Ui.HandleSkinScreen();
+            Ui.HandleRunFailed();
             Scene.Run.InitializeRetryRun();
+            Stack();
+            Assert.False(Ui.StartRunMenu.activeSelf || Ui.LevelHud.activeSelf || Ui.SkinsScreen.activeSelf || Ui.LevelFailedMenu.activeSelf);
+            Ui.InitializeInRun();
             Stack(Ui.LevelHud);
-            Assert.False(Ui.StartRunMenu.activeSelf);
         }
     }
 }
