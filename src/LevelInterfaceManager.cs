@@ -115,41 +115,41 @@ namespace CoinRush
                 }
                 // Passing true includes inactive children, so elements that are hidden now are
                 // also found and kept hidden if they get activated later.
-                var tf1 = LevelCompletedMenu.GetComponentsInChildren<Transform>(true);
-                for (int t = 0; t < tf1.Length; t++)
+                var transforms = LevelCompletedMenu.GetComponentsInChildren<Transform>(true);
+                for (int t = 0; t < transforms.Length; t++)
                 {
-                    Debug.Log(tf1[t].name + "++++++++LevelInterfaceManager++++++++++++");
-                    if ("NoAdsButton" == tf1[t].name)
+                    Debug.Log(transforms[t].name + "++++++++LevelInterfaceManager++++++++++++");
+                    if ("NoAdsButton" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
-                    if ("Settings" == tf1[t].name)
+                    if ("Settings" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
-                    if ("Reys2" == tf1[t].name)
+                    if ("Reys2" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
-                    if ("TextMeshPro Text" == tf1[t].name)
+                    if ("TextMeshPro Text" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
-                    if ("NativeCampaignDisplay" == tf1[t].name)
+                    if ("NativeCampaignDisplay" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
-                    if ("Intersticial" == tf1[t].name)
+                    if ("Intersticial" == transforms[t].name)
                     {
-                        tf1[t].gameObject.SetActive(false);
+                        transforms[t].gameObject.SetActive(false);
                     }
                 }
                 // The rating request goes out on every completion from the third one onward, not
                 // only on the third.
                 if (completeNum >= 3)
                 {
-                    AndroidJavaClass jc1 = new AndroidJavaClass("com.asc.sdk.test.MainActivity");
-                    jc1.CallStatic("gameRateFlag");
+                    AndroidJavaClass rateJc = new AndroidJavaClass("com.asc.sdk.test.MainActivity");
+                    rateJc.CallStatic("gameRateFlag");
                     Debug.Log("++++++++" + completeNum + "RateFlag");
                 }
             }
@@ -312,8 +312,8 @@ namespace CoinRush
 
                 // The host is told the game ended on final failure, not when the revive offer
                 // appears.
-                AndroidJavaClass jc1 = new AndroidJavaClass("com.asc.sdk.test.MainActivity");
-                jc1.CallStatic("gameEnd");
+                AndroidJavaClass jc = new AndroidJavaClass("com.asc.sdk.test.MainActivity");
+                jc.CallStatic("gameEnd");
 
                 var trans = LevelFailedMenu.GetComponentsInChildren<Transform>();
                 for (int i = 0; i < trans.Length; i++)
@@ -377,9 +377,9 @@ namespace CoinRush
                         textMeshText[i].gameObject.SetActive(false);
                     }
                 }
-                foreach (var compent in SkinsScreen.GetComponents<Component>())
+                foreach (var component in SkinsScreen.GetComponents<Component>())
                 {
-                    Debug.Log(compent.GetType() + "=============");
+                    Debug.Log(component.GetType() + "=============");
                 }
             }
 
@@ -424,37 +424,37 @@ namespace CoinRush
                 }
                 // Only active Text children are searched. If StartRunMenu is still inactive on a
                 // consecutive run, this finds nothing.
-                Text[] textList1 = StartRunMenu.GetComponentsInChildren<Text>();
-                for (int i = 0; i < textList1.Length; i++)
+                Text[] textList = StartRunMenu.GetComponentsInChildren<Text>();
+                for (int i = 0; i < textList.Length; i++)
                 {
-                    Debug.Log(textList1[i].text+ "++++====+++LevelInterfaceManager");
-                    if ("TAP TO START" == textList1[i].text)
+                    Debug.Log(textList[i].text+ "++++====+++LevelInterfaceManager");
+                    if ("TAP TO START" == textList[i].text)
                     {
                         // After translation the label no longer matches the English text, so later
                         // calls skip it.
-                        textList1[i].text = "点击开始";
+                        textList[i].text = "点击开始";
                     }
                 }
-                 var textMeshText1 = StartRunMenu.GetComponentsInChildren<Transform>();
-                for (int i = 0; i < textMeshText1.Length; i++)
+                 var transforms = StartRunMenu.GetComponentsInChildren<Transform>();
+                for (int i = 0; i < transforms.Length; i++)
                 {
-                    Debug.Log(textMeshText1[i].name + "++++++++*************");
-                    if ("NoAdsButton" == textMeshText1[i].name)
+                    Debug.Log(transforms[i].name + "++++++++*************");
+                    if ("NoAdsButton" == transforms[i].name)
                     {
-                        textMeshText1[i].gameObject.SetActive(false);
+                        transforms[i].gameObject.SetActive(false);
                         
                     }
-                    if ("Settings" == textMeshText1[i].name)
+                    if ("Settings" == transforms[i].name)
                     {
 
-                        var templist1 = textMeshText1[i].GetComponentsInChildren<Transform>(true);
-                        for (int t = 0; t < templist1.Length; t++)
+                        var settingsChildren = transforms[i].GetComponentsInChildren<Transform>(true);
+                        for (int t = 0; t < settingsChildren.Length; t++)
                         {
                             
-                           Debug.Log(templist1[t].name + "***********LevelInterfaceManager");
+                           Debug.Log(settingsChildren[t].name + "***********LevelInterfaceManager");
                                              
                         }
-                        Debug.Log("**********************************" + templist1.Length);
+                        Debug.Log("**********************************" + settingsChildren.Length);
                        
                     }
                 }
