@@ -24,7 +24,7 @@ namespace CoinRush.Skins
             uiText.text = string.Format(format, current, total);
 
             // For slider
-            var fill = ((float)current) / ((float)total);
+            var fill = (float)current / total;
             fillImage.fillAmount = fill;
         }
 

@@ -21,7 +21,7 @@ namespace CoinRush.Skins {
         public int promotedSkinIndex = 10;
         public RectTransform viewParent;
         public SkinConditionView skinInfoView;
-        public Skins.ProgressUIDisplay progressDisplay;
+        public ProgressUIDisplay progressDisplay;
 
         private bool _seenNewSkinsNotification;
 
@@ -35,19 +35,19 @@ namespace CoinRush.Skins {
         {
             get
             {
-                if (_skinViews2 == null)
+                if (_skinViews == null)
                 {
-                    _skinViews2 = viewParent.GetComponentsInChildren<SkinView>().ToList();
-                    if (_skinViews2.Count == 0)
+                    _skinViews = viewParent.GetComponentsInChildren<SkinView>().ToList();
+                    if (_skinViews.Count == 0)
                     {
                         LoadToGrid();
-                        _skinViews2 = viewParent.GetComponentsInChildren<SkinView>().ToList();
+                        _skinViews = viewParent.GetComponentsInChildren<SkinView>().ToList();
                     }
                 }
-                return _skinViews2;
+                return _skinViews;
             }
         }
-        private List<SkinView> _skinViews2;
+        private List<SkinView> _skinViews;
 
         //Instantiate all the 3D models 
         [ContextMenu("LoadSkins")]
@@ -69,7 +69,7 @@ namespace CoinRush.Skins {
                 g.name = data.id;
             }
     // This searches every label under this object, including inactive ones. By exact text match,
-    // some labels are hidden and "LEVEL n" labels are cut to the number.
+    // some ids are hidden and "LEVEL n" ids are cut to the number.
     TextMeshProUGUI[] ids = GetComponentsInChildren<TextMeshProUGUI>(true);
     for(int i = 0;i<ids.Length;i++)
     {
@@ -208,9 +208,9 @@ namespace CoinRush.Skins {
 
         // Show bottom popup condion info
         private void ShowConditionView( SkinConfig skinData ) {
-            var extraFrame = LevelInterfaceManager.Instance;
-            extraFrame.HandleSkinConditionScreen();
-            var conditionView = extraFrame.SkinConditionScreen.GetComponent<SkinConditionView>();
+            var levelInterface = LevelInterfaceManager.Instance;
+            levelInterface.HandleSkinConditionScreen();
+            var conditionView = levelInterface.SkinConditionScreen.GetComponent<SkinConditionView>();
             conditionView.Show(skinData);
             return;
         }
