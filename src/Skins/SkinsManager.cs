@@ -69,7 +69,7 @@ namespace CoinRush.Skins {
                 g.name = data.id;
             }
     // This searches every label under this object, including inactive ones. By exact text match,
-    // some ids are hidden and "LEVEL n" ids are cut to the number.
+    // some labels are hidden and "LEVEL n" labels are cut to the number.
     TextMeshProUGUI[] ids = GetComponentsInChildren<TextMeshProUGUI>(true);
     for(int i = 0;i<ids.Length;i++)
     {
